@@ -19,7 +19,7 @@ public class UID03102ATests
 		Trace.WriteLine("Trace reads its settings before a request has no host to map them");
 		Directory.CreateDirectory(APP_PATH + "App_Data");
 		File.Delete(APP_PATH + "App_Data/NIX.db");
-		Execute(File.ReadAllText(APP_PATH + "db/schema.sql") + "INSERT INTO ZULIVETM VALUES ('B1', 'alice', '', '127.0.0.1'), ('B2', 'alice', '', '10.0.0.9'), ('B3', 'bob', '', '127.0.0.1');"
+		Execute(File.ReadAllText(APP_PATH + "db/schema.sql") + "INSERT INTO ZULIVETM VALUES ('B1', 'alice', '', '127.0.0.1'), ('B2', 'alice', 'de', '10.0.0.9'), ('B3', 'bob', '', '127.0.0.1');"
 			+ "INSERT INTO ZUDOCSTM VALUES ('UID03102A', 'alice', 'ACCESS');"
 			+ "INSERT INTO TRANTBM VALUES ('IN', 'A1', 'W1', 'R1', '2026-02-01'), ('IN', 'B2', 'W1', 'R2', '2026-02-01'), ('OUT', 'A1', 'W1', 'R3', '2026-06-01');");
 	}
@@ -65,7 +65,8 @@ public class UID03102ATests
 	public void RefusesTimedOutForeignAndUnauthorisedSessions()
 	{
 		Assert.Contains("alert(\"Your session has timed out. Please sign in again.\");", Run(new UID03102AUI(), "ZZLiveBlock=X"));
-		Assert.Contains("alert(\"This session was signed in from another address.\");", Run(new UID03102AUI(), "ZZLiveBlock=B2"));
+		Execute("INSERT INTO ZUCAPTTM VALUES ('UID03102A', 'lbl_InValidLogin', 'de', 'Anmeldung von anderer Adresse.')");
+		Assert.Contains("alert(\"Anmeldung von anderer Adresse.\");", Run(new UID03102AUI(), "ZZLiveBlock=B2"));
 		string page = Run(new UID03102AUI(), "ZZLiveBlock=B3&ZZEventStatus=SEARCH");
 		Assert.Contains("alert(\"You have no right to open this screen.\");", page);
 		Assert.DoesNotContain("Screen:", page);
