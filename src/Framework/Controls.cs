@@ -36,9 +36,13 @@ namespace Ixlelin.Framework.UI
 
 	public class WebDigitBox : WebObject
 	{
-		public override void Render(TextWriter writer)
+		public WebDigitBox()
 		{
 			Type = "number";
+		}
+
+		public override void Render(TextWriter writer)
+		{
 			Attributes = " step=\"" + (Decimal_Point == 0 ? "1" : "0." + new string('0', Decimal_Point - 1) + "1") + "\"";
 			base.Render(writer);
 		}
