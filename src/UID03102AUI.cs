@@ -4,6 +4,7 @@ using Ixlelin.Framework.Business;
 using Ixlelin.Framework.UI;
 using Ixlelin.Framework.Util;
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
@@ -23,7 +24,7 @@ namespace Ixlelin.UserPanel
 
 		private ZZCaptions oZZCaptions;
 
-		private static Dictionary<string, VContexts> oData = new Dictionary<string, VContexts>();
+		private static ConcurrentDictionary<string, VContexts> oData = new ConcurrentDictionary<string, VContexts>();
 
 		private XStatus objXStatus = new XStatus();
 
@@ -232,10 +233,12 @@ namespace Ixlelin.UserPanel
 			}
 			catch (StreamException ex2)
 			{
+				oWindow.MessageBox(ex2.Message);
 				ZZTrace.Error("UID03102AUI", "<HR>MessageInfo=[" + ex2.Message + "]<HR>Source=[" + ex2.Source + "]<HR>StackTrace=[" + ex2.StackTrace + "]<HR>TargetSite=[" + ex2.TargetSite + "]");
 			}
 			catch (Exception ex3)
 			{
+				oWindow.MessageBox(ex3.Message);
 				ZZTrace.Error("UID03102AUI", "<HR>MessageInfo=[" + ex3.Message + "]<HR>Source=[" + ex3.Source + "]<HR>StackTrace=[" + ex3.StackTrace + "]<HR>TargetSite=[" + ex3.TargetSite + "]");
 			}
 			finally
@@ -539,6 +542,7 @@ namespace Ixlelin.UserPanel
 							}
 							queryRows.MoveNext();
 						}
+						queryRows.Close();
 						objTRANTBM_XUID_CODE.Name = "Txt_TRANTBM_XUID_CODE";
 						objTRANTBM_XUID_CODE.Caption = oZZCaptions.Caption(base.UID_CODE, "lbl_XUID_CODE");
 						objTRANTBM_XUID_CODE.Text = "UID03102A";
@@ -559,6 +563,7 @@ namespace Ixlelin.UserPanel
 					}
 					else
 					{
+						cAUTH_CODE = 1;
 						oWindow.MessageBox(oZZCaptions.Caption(base.UID_CODE, "lbl_AccessRight"));
 					}
 				}

@@ -67,7 +67,10 @@ public class UID03102ATests
 		Assert.Contains("alert(\"Your session has timed out. Please sign in again.\");", Run(new UID03102AUI(), "ZZLiveBlock=X"));
 		Execute("INSERT INTO ZUCAPTTM VALUES ('UID03102A', 'lbl_InValidLogin', 'de', 'Anmeldung von anderer Adresse.')");
 		Assert.Contains("alert(\"Anmeldung von anderer Adresse.\");", Run(new UID03102AUI(), "ZZLiveBlock=B2"));
-		string page = Run(new UID03102AUI(), "ZZLiveBlock=B3&ZZEventStatus=SEARCH");
+		Directory.CreateDirectory(APP_PATH + "Temp");
+		int files = Directory.GetFiles(APP_PATH + "Temp").Length;
+		string page = Run(new UID03102AUI(), "ZZLiveBlock=B3&" + Criteria.Replace("SEARCH", "PREVIEW"));
+		Assert.Equal(files, Directory.GetFiles(APP_PATH + "Temp").Length);
 		Assert.Contains("alert(\"You have no right to open this screen.\");", page);
 		Assert.DoesNotContain("Screen:", page);
 		Assert.DoesNotContain("R1", page);
