@@ -297,15 +297,15 @@ namespace Ixlelin.UserPanel
 						dbToolbar.BTNS_CODE = "QUERY";
 						dbToolbar.UID_CODE = base.UID_CODE;
 						dbToolbar.Trans = base.Trans;
-						string value = base.APP_PATH + "Layouts\\Default\\UID03102A.lst";
+						string layoutPath = base.APP_PATH + "Layouts\\Default\\UID03102A.lst";
 						if (base.LOGON_LANG != "")
 						{
 							if (File.Exists(base.APP_PATH + "Layouts\\Default\\" + base.LOGON_LANG + "\\UID03102A.lst"))
 							{
-								value = base.APP_PATH + "Layouts\\Default\\" + base.LOGON_LANG + "\\UID03102A.lst";
+								layoutPath = base.APP_PATH + "Layouts\\Default\\" + base.LOGON_LANG + "\\UID03102A.lst";
 							}
 						}
-						if (File.Exists(value) && !ZZGeneral.IsMobile())
+						if (File.Exists(layoutPath) && !ZZGeneral.IsMobile())
 						{
 							dbToolbar.ODTP_STATUS_CODE = "PRN";
 						}
@@ -321,8 +321,8 @@ namespace Ixlelin.UserPanel
 						oXForm.Trans = base.Trans;
 						oXForm.UID_CODE = base.UID_CODE;
 						oXForm.LOGON_LANG = base.LOGON_LANG;
-						ZZUSRDefine zZUSRDefine = new ZZUSRDefine();
-						zZUSRDefine.ZZLiveBlock = base.ZZLiveBlock;
+						ZZUSRDefine usrDefine = new ZZUSRDefine();
+						usrDefine.ZZLiveBlock = base.ZZLiveBlock;
 						WebTR webTR = new WebTR();
 						XOption xOption = new XOption();
 						xOption.ZZLiveBlock = objXStatus["ZZLiveBlock"];
@@ -330,11 +330,11 @@ namespace Ixlelin.UserPanel
 						xOption.Trans = base.Trans;
 						xOption.LOGON_LANG = base.LOGON_LANG;
 						xOption.All_Opt = true;
-						XOption xOption2 = new XOption();
-						xOption2.ZZLiveBlock = base.ZZLiveBlock;
-						xOption2.UID_CODE = base.UID_CODE;
-						xOption2.Trans = base.Trans;
-						xOption2.LOGON_LANG = base.LOGON_LANG;
+						XOption xFieldOption = new XOption();
+						xFieldOption.ZZLiveBlock = base.ZZLiveBlock;
+						xFieldOption.UID_CODE = base.UID_CODE;
+						xFieldOption.Trans = base.Trans;
+						xFieldOption.LOGON_LANG = base.LOGON_LANG;
 						if (ZZGeneral.XRequest("lnk_FILE_Viewer") == "Y")
 						{
 							FILE_Viewer = true;
@@ -346,199 +346,194 @@ namespace Ixlelin.UserPanel
 						QueryRows queryRows = new QueryRows(base.Trans);
 						queryRows.CommandText = "SELECT * FROM ZUPRGDTM WHERE UID_CODE = '" + base.UID_CODE.Replace("'", "''") + "' AND ACTIVE_BIT<>0 ORDER BY ORDINAL";
 						queryRows.Open();
-						int num2 = 10000;
-						while (true)
+						int index = 10000;
+						while (!queryRows.EOF)
 						{
-							if (queryRows.EOF)
-							{
-								break;
-							}
-							string value2 = queryRows.getValue("TABLE_NAME");
-							string value3 = queryRows.getValue("COLUMN_NAME");
-							string value4 = queryRows.getValue("STAGEU_STATUS");
-							string value5 = queryRows.getValue("BASE_COLUMN_NAME");
-							string value6 = queryRows.getValue("BASE_TABLE_NAME");
-							string value7 = queryRows.getValue("COLUMN_CLASS_CODE");
-							string text = queryRows.getValue("COLUMN_TP_CODE");
-							string value8 = queryRows.getValue("DATA_VIEWER");
-							string value9 = queryRows.getValue("RELY_DEFAULT");
-							string value10 = queryRows.getValue("RELY_VIEW");
-							string value11 = queryRows.getValue("OPT_CODE");
-							bool flag = !queryRows.getBoolean("COLUMN_NULLABLE");
-							bool all_Opt = queryRows.getBoolean("LINE_REVEAL");
-							bool contraLine = queryRows.getBoolean("NEW_LINE");
-							string cAPTION_ID = queryRows.getValue("LABEL_ID");
-							int cOLS_SPAN = queryRows.getInteger("COLS_SPAN");
-							int rOWS_SPAN = queryRows.getInteger("ROWS_SPAN");
-							int num3 = queryRows.getInteger("COLUMN_HEIGHT");
+							string tableName = queryRows.getValue("TABLE_NAME");
+							string columnName = queryRows.getValue("COLUMN_NAME");
+							string stageuStatus = queryRows.getValue("STAGEU_STATUS");
+							string baseColumnName = queryRows.getValue("BASE_COLUMN_NAME");
+							string baseTableName = queryRows.getValue("BASE_TABLE_NAME");
+							string columnClassCode = queryRows.getValue("COLUMN_CLASS_CODE");
+							string columnType = queryRows.getValue("COLUMN_TP_CODE");
+							string dataViewer = queryRows.getValue("DATA_VIEWER");
+							string relyDefault = queryRows.getValue("RELY_DEFAULT");
+							string relyView = queryRows.getValue("RELY_VIEW");
+							string optCode = queryRows.getValue("OPT_CODE");
+							bool compulsory = !queryRows.getBoolean("COLUMN_NULLABLE");
+							bool lineReveal = queryRows.getBoolean("LINE_REVEAL");
+							bool newLine = queryRows.getBoolean("NEW_LINE");
+							string labelId = queryRows.getValue("LABEL_ID");
+							int colsSpan = queryRows.getInteger("COLS_SPAN");
+							int rowsSpan = queryRows.getInteger("ROWS_SPAN");
+							int columnHeight = queryRows.getInteger("COLUMN_HEIGHT");
 							int decimalPoint = 0;
-							string text2 = value2 + "_" + value3;
-							string text3 = base.DbName + "_COLUMN_" + text2;
-							if (oData.ContainsKey(text3))
+							string fieldName = tableName + "_" + columnName;
+							string cacheKey = base.DbName + "_COLUMN_" + fieldName;
+							if (oData.ContainsKey(cacheKey))
 							{
-								VContexts vContexts = oData[text3];
-								text = vContexts.getValue("COLUMN_TP_CODE");
-								decimalPoint = vContexts.getInteger("DECIMAL_POINT");
+								VContexts column = oData[cacheKey];
+								columnType = column.getValue("COLUMN_TP_CODE");
+								decimalPoint = column.getInteger("DECIMAL_POINT");
 							}
 							else
 							{
-								QueryRows queryRows2 = new QueryRows(base.Trans);
-								VContexts vContexts = new VContexts();
-								QueryRows queryRows3 = queryRows2;
-								queryRows3.CommandText = "SELECT COLUMN_TP_CODE,DECIMAL_POINT FROM ZUCOLUTM WHERE TABLE_NAME = '" + value2.Replace("'", "''") + "' AND COLUMN_NAME='" + value3.Replace("'", "''") + "'";
-								queryRows2.Open();
-								if (!queryRows2.EOF)
+								QueryRows columnRows = new QueryRows(base.Trans);
+								VContexts column = new VContexts();
+								columnRows.CommandText = "SELECT COLUMN_TP_CODE,DECIMAL_POINT FROM ZUCOLUTM WHERE TABLE_NAME = '" + tableName.Replace("'", "''") + "' AND COLUMN_NAME='" + columnName.Replace("'", "''") + "'";
+								columnRows.Open();
+								if (!columnRows.EOF)
 								{
-									vContexts["COLUMN_TP_CODE"] = queryRows2.getValue("COLUMN_TP_CODE");
-									vContexts["DECIMAL_POINT"] = queryRows2.getInteger("DECIMAL_POINT");
+									column["COLUMN_TP_CODE"] = columnRows.getValue("COLUMN_TP_CODE");
+									column["DECIMAL_POINT"] = columnRows.getInteger("DECIMAL_POINT");
 								}
 								else
 								{
-									vContexts["COLUMN_TP_CODE"] = text;
-									vContexts["DECIMAL_POINT"] = 0;
+									column["COLUMN_TP_CODE"] = columnType;
+									column["DECIMAL_POINT"] = 0;
 								}
-								queryRows2.Close();
-								oData[text3] = vContexts;
-								text = vContexts.getValue("COLUMN_TP_CODE");
-								decimalPoint = vContexts.getInteger("DECIMAL_POINT");
+								columnRows.Close();
+								oData[cacheKey] = column;
+								columnType = column.getValue("COLUMN_TP_CODE");
+								decimalPoint = column.getInteger("DECIMAL_POINT");
 							}
-							if (text == "decimal" && value7 != "")
+							if (columnType == "decimal" && columnClassCode != "")
 							{
-								QueryRows queryRows4 = new QueryRows(base.Trans);
-								queryRows4.CommandText = "SELECT DECIMAL_POINT FROM ZTCLASSM WHERE COLUMN_CLASS_CODE = '" + value7.Replace("'", "''") + "'";
-								queryRows4.Open();
-								if (!queryRows4.EOF)
+								QueryRows classRows = new QueryRows(base.Trans);
+								classRows.CommandText = "SELECT DECIMAL_POINT FROM ZTCLASSM WHERE COLUMN_CLASS_CODE = '" + columnClassCode.Replace("'", "''") + "'";
+								classRows.Open();
+								if (!classRows.EOF)
 								{
-									decimalPoint = queryRows4.getInteger("DECIMAL_POINT");
+									decimalPoint = classRows.getInteger("DECIMAL_POINT");
 								}
-								queryRows4.Close();
+								classRows.Close();
 							}
-							if (text == "datetime")
+							if (columnType == "datetime")
 							{
-								WebDateBox oWebObject = new WebDateBox();
-								oWebObject.Name = "Txt_" + text2 + "_FM";
-								oWebObject.Length = 40;
-								oWebObject.Height = num3;
-								oWebObject.Decimal_Point = decimalPoint;
-								oWebObject.STATUS_CODE = value4;
-								oWebObject.Compulsory = flag;
-								oWebObject.Caption = oZZCaptions.Caption(base.UID_CODE, cAPTION_ID);
-								oWebObject.COLSPAN = cOLS_SPAN;
-								oWebObject.ROWSPAN = rOWS_SPAN;
-								oWebObject.NEW_LINE = contraLine;
-								oWebObject.NEW_CELL = true;
-								oWebObject.LINE_REVEAL = all_Opt;
-								oWebObject.Index = num2++;
-								oXForm.AddObject(oWebObject);
-								if (value2 != "VARIABLE")
+								WebDateBox webDateBox = new WebDateBox();
+								webDateBox.Name = "Txt_" + fieldName + "_FM";
+								webDateBox.Length = 40;
+								webDateBox.Height = columnHeight;
+								webDateBox.Decimal_Point = decimalPoint;
+								webDateBox.STATUS_CODE = stageuStatus;
+								webDateBox.Compulsory = compulsory;
+								webDateBox.Caption = oZZCaptions.Caption(base.UID_CODE, labelId);
+								webDateBox.COLSPAN = colsSpan;
+								webDateBox.ROWSPAN = rowsSpan;
+								webDateBox.NEW_LINE = newLine;
+								webDateBox.NEW_CELL = true;
+								webDateBox.LINE_REVEAL = lineReveal;
+								webDateBox.Index = index++;
+								oXForm.AddObject(webDateBox);
+								if (tableName != "VARIABLE")
 								{
-									oWebObject = new WebDateBox();
-									oWebObject.Name = "Txt_" + text2 + "_TO";
-									oWebObject.Length = 40;
-									oWebObject.Height = num3;
-									oWebObject.Decimal_Point = decimalPoint;
-									oWebObject.STATUS_CODE = value4;
-									oWebObject.Compulsory = flag;
-									oWebObject.Caption = oZZCaptions.Caption(base.UID_CODE, cAPTION_ID);
-									oWebObject.COLSPAN = cOLS_SPAN;
-									oWebObject.ROWSPAN = rOWS_SPAN;
-									oWebObject.NEW_LINE = false;
-									oWebObject.NEW_CELL = true;
-									oWebObject.LINE_REVEAL = all_Opt;
-									oWebObject.Index = num2++;
-									oXForm.AddObject(oWebObject);
+									webDateBox = new WebDateBox();
+									webDateBox.Name = "Txt_" + fieldName + "_TO";
+									webDateBox.Length = 40;
+									webDateBox.Height = columnHeight;
+									webDateBox.Decimal_Point = decimalPoint;
+									webDateBox.STATUS_CODE = stageuStatus;
+									webDateBox.Compulsory = compulsory;
+									webDateBox.Caption = oZZCaptions.Caption(base.UID_CODE, labelId);
+									webDateBox.COLSPAN = colsSpan;
+									webDateBox.ROWSPAN = rowsSpan;
+									webDateBox.NEW_LINE = false;
+									webDateBox.NEW_CELL = true;
+									webDateBox.LINE_REVEAL = lineReveal;
+									webDateBox.Index = index++;
+									oXForm.AddObject(webDateBox);
 								}
 							}
-							else if (text == "decimal")
+							else if (columnType == "decimal")
 							{
-								WebDigitBox oWebObject2 = new WebDigitBox();
-								oWebObject2.Name = "Txt_" + text2;
-								oWebObject2.Length = 8;
-								oWebObject2.Height = num3;
-								oWebObject2.Decimal_Point = decimalPoint;
-								oWebObject2.STATUS_CODE = value4;
-								oWebObject2.Compulsory = flag;
-								oWebObject2.Caption = oZZCaptions.Caption(base.UID_CODE, cAPTION_ID);
-								oWebObject2.COLSPAN = cOLS_SPAN;
-								oWebObject2.ROWSPAN = rOWS_SPAN;
-								oWebObject2.NEW_LINE = contraLine;
-								oWebObject2.NEW_CELL = true;
-								oWebObject2.LINE_REVEAL = all_Opt;
-								oWebObject2.Index = num2++;
-								oXForm.AddObject(oWebObject2);
+								WebDigitBox webDigitBox = new WebDigitBox();
+								webDigitBox.Name = "Txt_" + fieldName;
+								webDigitBox.Length = 8;
+								webDigitBox.Height = columnHeight;
+								webDigitBox.Decimal_Point = decimalPoint;
+								webDigitBox.STATUS_CODE = stageuStatus;
+								webDigitBox.Compulsory = compulsory;
+								webDigitBox.Caption = oZZCaptions.Caption(base.UID_CODE, labelId);
+								webDigitBox.COLSPAN = colsSpan;
+								webDigitBox.ROWSPAN = rowsSpan;
+								webDigitBox.NEW_LINE = newLine;
+								webDigitBox.NEW_CELL = true;
+								webDigitBox.LINE_REVEAL = lineReveal;
+								webDigitBox.Index = index++;
+								oXForm.AddObject(webDigitBox);
 							}
-							else if (text == "boolean")
+							else if (columnType == "boolean")
 							{
-								WebCheckBox oWebObject3 = new WebCheckBox();
-								oWebObject3.Name = "Txt_" + text2;
-								oWebObject3.Length = 8;
-								oWebObject3.Height = num3;
-								oWebObject3.STATUS_CODE = value4;
-								oWebObject3.Compulsory = flag;
-								oWebObject3.Caption = oZZCaptions.Caption(base.UID_CODE, cAPTION_ID);
-								oWebObject3.COLSPAN = cOLS_SPAN;
-								oWebObject3.ROWSPAN = rOWS_SPAN;
-								oWebObject3.NEW_LINE = contraLine;
-								oWebObject3.NEW_CELL = true;
-								oWebObject3.LINE_REVEAL = all_Opt;
-								oWebObject3.Index = num2++;
-								oXForm.AddObject(oWebObject3);
+								WebCheckBox webCheckBox = new WebCheckBox();
+								webCheckBox.Name = "Txt_" + fieldName;
+								webCheckBox.Length = 8;
+								webCheckBox.Height = columnHeight;
+								webCheckBox.STATUS_CODE = stageuStatus;
+								webCheckBox.Compulsory = compulsory;
+								webCheckBox.Caption = oZZCaptions.Caption(base.UID_CODE, labelId);
+								webCheckBox.COLSPAN = colsSpan;
+								webCheckBox.ROWSPAN = rowsSpan;
+								webCheckBox.NEW_LINE = newLine;
+								webCheckBox.NEW_CELL = true;
+								webCheckBox.LINE_REVEAL = lineReveal;
+								webCheckBox.Index = index++;
+								oXForm.AddObject(webCheckBox);
 							}
-							else if (value11 != "")
+							else if (optCode != "")
 							{
-								WebOption oWebObject4 = new WebOption();
-								oWebObject4.Name = "Txt_" + text2;
-								oWebObject4.Length = 40;
-								oWebObject4.Height = num3;
-								oWebObject4.Decimal_Point = decimalPoint;
-								oWebObject4.STATUS_CODE = value4;
-								oWebObject4.Compulsory = flag;
-								oWebObject4.Caption = oZZCaptions.Caption(base.UID_CODE, cAPTION_ID);
-								oWebObject4.COLSPAN = 4;
-								oWebObject4.ROWSPAN = rOWS_SPAN;
-								oWebObject4.NEW_LINE = contraLine;
-								oWebObject4.NEW_CELL = true;
-								oWebObject4.LINE_REVEAL = all_Opt;
-								oWebObject4.Index = num2++;
-								xOption2.OPT_CODE = value11;
-								xOption2.Process();
-								oWebObject4.Option = xOption2.Option;
-								oXForm.AddObject(oWebObject4);
+								WebOption webOption = new WebOption();
+								webOption.Name = "Txt_" + fieldName;
+								webOption.Length = 40;
+								webOption.Height = columnHeight;
+								webOption.Decimal_Point = decimalPoint;
+								webOption.STATUS_CODE = stageuStatus;
+								webOption.Compulsory = compulsory;
+								webOption.Caption = oZZCaptions.Caption(base.UID_CODE, labelId);
+								webOption.COLSPAN = 4;
+								webOption.ROWSPAN = rowsSpan;
+								webOption.NEW_LINE = newLine;
+								webOption.NEW_CELL = true;
+								webOption.LINE_REVEAL = lineReveal;
+								webOption.Index = index++;
+								xFieldOption.OPT_CODE = optCode;
+								xFieldOption.Process();
+								webOption.Option = xFieldOption.Option;
+								oXForm.AddObject(webOption);
 							}
 							else
 							{
-								WebTextBox oWebObject5 = new WebTextBox();
-								oWebObject5.Name = "Txt_" + text2;
-								oWebObject5.Length = 40;
-								oWebObject5.Height = num3;
-								oWebObject5.Decimal_Point = decimalPoint;
-								oWebObject5.STATUS_CODE = value4;
-								oWebObject5.Compulsory = flag;
-								oWebObject5.Caption = oZZCaptions.Caption(base.UID_CODE, cAPTION_ID);
-								oWebObject5.COLSPAN = 4;
-								oWebObject5.ROWSPAN = rOWS_SPAN;
-								oWebObject5.NEW_LINE = contraLine;
-								oWebObject5.NEW_CELL = true;
-								oWebObject5.LINE_REVEAL = all_Opt;
-								oWebObject5.Index = num2++;
-								if (value9 != "")
+								WebTextBox webTextBox = new WebTextBox();
+								webTextBox.Name = "Txt_" + fieldName;
+								webTextBox.Length = 40;
+								webTextBox.Height = columnHeight;
+								webTextBox.Decimal_Point = decimalPoint;
+								webTextBox.STATUS_CODE = stageuStatus;
+								webTextBox.Compulsory = compulsory;
+								webTextBox.Caption = oZZCaptions.Caption(base.UID_CODE, labelId);
+								webTextBox.COLSPAN = 4;
+								webTextBox.ROWSPAN = rowsSpan;
+								webTextBox.NEW_LINE = newLine;
+								webTextBox.NEW_CELL = true;
+								webTextBox.LINE_REVEAL = lineReveal;
+								webTextBox.Index = index++;
+								if (relyDefault != "")
 								{
 									WebBrowser webBrowser = new WebBrowser();
-									webBrowser.UGET_CODE = value9;
-									webBrowser.Data_Viewer = value8;
-									webBrowser.ACTIVE_FIELD = value6 + "." + value5;
-									oWebObject5.Browser = webBrowser;
+									webBrowser.UGET_CODE = relyDefault;
+									webBrowser.Data_Viewer = dataViewer;
+									webBrowser.ACTIVE_FIELD = baseTableName + "." + baseColumnName;
+									webTextBox.Browser = webBrowser;
 								}
-								if (value10 != "")
+								if (relyView != "")
 								{
-									oWebObject5.OnBlurEvents = "RefreshData('" + value10 + "','VIEW','Txt_" + text2 + "');";
+									webTextBox.OnBlurEvents = "RefreshData('" + relyView + "','VIEW','Txt_" + fieldName + "');";
 								}
-								else if (value9 != "")
+								else if (relyDefault != "")
 								{
-									oWebObject5.OnBlurEvents = "RefreshData('" + value9 + "','XREF','Txt_" + text2 + "');";
-									oWebObject5.UGET_CODE = value9;
+									webTextBox.OnBlurEvents = "RefreshData('" + relyDefault + "','XREF','Txt_" + fieldName + "');";
+									webTextBox.UGET_CODE = relyDefault;
 								}
-								oXForm.AddObject(oWebObject5);
+								oXForm.AddObject(webTextBox);
 							}
 							queryRows.MoveNext();
 						}
