@@ -92,33 +92,32 @@ namespace Ixlelin.UserPanel
 			xDataCache.DbName = base.DbName;
 			xDataCache.Write();
 			objWebCells.LOGON_CACHE = xDataCache.LOGON_CACHE;
-			string value = base.APP_PATH + "cfg\\PrintableDocument.xml";
-			if (!File.Exists(value))
+			string configPath = base.APP_PATH + "cfg\\PrintableDocument.xml";
+			if (!File.Exists(configPath))
 			{
-				value = base.APP_PATH + "cfg\\PrintableDocument.config";
+				configPath = base.APP_PATH + "cfg\\PrintableDocument.config";
 			}
-			if (File.Exists(value))
+			if (File.Exists(configPath))
 			{
 				StringBuilder stringBuilder = new StringBuilder();
-				if (File.Exists(value))
+				if (File.Exists(configPath))
 				{
-					stringBuilder = ZZGeneral.ReadStream(value);
+					stringBuilder = ZZGeneral.ReadStream(configPath);
 				}
-				VContexts vContexts = new VContexts(stringBuilder.ToString());
-				string value2 = vContexts.getValue("DefaultPrintableDocument");
-				string text = "";
-				if (string.IsNullOrEmpty(value2))
+				VContexts documentConfig = new VContexts(stringBuilder.ToString());
+				string documentKey = documentConfig.getValue("DefaultPrintableDocument");
+				if (string.IsNullOrEmpty(documentKey))
 				{
-					value2 = "ll";
+					documentKey = "ll";
 				}
-				string value3 = vContexts.getValue(value2);
-				text = base.APP_PATH + "System\\Extensions\\" + value3 + ".dll";
-				if (File.Exists(text))
+				string documentType = documentConfig.getValue(documentKey);
+				string extensionPath = base.APP_PATH + "System\\Extensions\\" + documentType + ".dll";
+				if (File.Exists(extensionPath))
 				{
-					Assembly assembly = Util.ReadAssembly(text);
-					PrintableDocument printableDocument = (PrintableDocument)assembly.CreateInstance(value3);
-					string text2 = base.APP_PATH + "Layouts\\Default\\UID03102A.lst";
-					if (File.Exists(text2))
+					Assembly assembly = Util.ReadAssembly(extensionPath);
+					PrintableDocument printableDocument = (PrintableDocument)assembly.CreateInstance(documentType);
+					string templatePath = base.APP_PATH + "Layouts\\Default\\UID03102A.lst";
+					if (File.Exists(templatePath))
 					{
 						objWebCells.Wxf_LLViewer = true;
 					}
@@ -126,7 +125,7 @@ namespace Ixlelin.UserPanel
 					printableDocument.UID_CODE = "UID03102A";
 					printableDocument.APP_PATH = base.APP_PATH;
 					printableDocument.Trans = base.Trans;
-					printableDocument.Template = text2;
+					printableDocument.Template = templatePath;
 					printableDocument.WXFLite = objUID03102ABB.WXFLite;
 					printableDocument.Execute();
 					ZZFILE_Url = printableDocument.FileUrl;
@@ -135,19 +134,19 @@ namespace Ixlelin.UserPanel
 			}
 			if (xDataCache.LOGON_CACHE != "")
 			{
-				VContexts vContexts2 = new VContexts();
-				vContexts2["BUTTON_ID"] = "btn_" + base.UID_CODE;
-				vContexts2["Caption"] = oZZCaptions.Caption(base.UID_CODE, "lbl_Export_Xls");
-				vContexts2["BTN_ATVT_CODE"] = "javascript";
-				vContexts2["STAGEU_STATUS"] = "";
-				vContexts2["STATUS_CODE"] = "";
-				vContexts2["XEVENT_CODE"] = "window.open('../UPl/PrintableDocument.ashx?Txt_LOGON_CACHE=" + xDataCache.LOGON_CACHE + "&Txt_UID_CODE=" + base.UID_CODE + "&l=" + HttpUtility.JavaScriptStringEncode(Uri.EscapeDataString(base.LOGON_LANG ?? "")) + "&d=" + base.DbName + "&lnk_DefaultPrintableDocument=xls');";
-				vContexts2["MESSAGE_ID"] = "";
-				vContexts2["STAGE_CODE"] = "";
-				vContexts2["BTN_HK_CODE"] = "";
-				vContexts2["TITLE_ID"] = "";
-				vContexts2["ICON_CODE"] = "Xls.gif";
-				oXForm.AddXFuns(vContexts2);
+				VContexts exportButton = new VContexts();
+				exportButton["BUTTON_ID"] = "btn_" + base.UID_CODE;
+				exportButton["Caption"] = oZZCaptions.Caption(base.UID_CODE, "lbl_Export_Xls");
+				exportButton["BTN_ATVT_CODE"] = "javascript";
+				exportButton["STAGEU_STATUS"] = "";
+				exportButton["STATUS_CODE"] = "";
+				exportButton["XEVENT_CODE"] = "window.open('../UPl/PrintableDocument.ashx?Txt_LOGON_CACHE=" + xDataCache.LOGON_CACHE + "&Txt_UID_CODE=" + base.UID_CODE + "&l=" + HttpUtility.JavaScriptStringEncode(Uri.EscapeDataString(base.LOGON_LANG ?? "")) + "&d=" + base.DbName + "&lnk_DefaultPrintableDocument=xls');";
+				exportButton["MESSAGE_ID"] = "";
+				exportButton["STAGE_CODE"] = "";
+				exportButton["BTN_HK_CODE"] = "";
+				exportButton["TITLE_ID"] = "";
+				exportButton["ICON_CODE"] = "Xls.gif";
+				oXForm.AddXFuns(exportButton);
 			}
 			objWebHideBox.Text = objWebCells.LOGON_CACHE;
 			oWindow.Java_Script = $"llViewer('','UID03102A','{ZZGeneral.XUrlEncode(ZZFILE_Url)}');";
@@ -174,33 +173,33 @@ namespace Ixlelin.UserPanel
 			xDataCache.CONTEXT = objUID03102ABB.WXFLite;
 			ZZTrace.Debug("UID03102AUI", objUID03102ABB.WXFLite.RecordCount, new object[0]);
 			xDataCache.Write();
-			string value = base.APP_PATH + "Layouts\\Default\\UID03102A.lst";
+			string layoutPath = base.APP_PATH + "Layouts\\Default\\UID03102A.lst";
 			if (base.LOGON_LANG != "")
 			{
 				if (File.Exists(base.APP_PATH + "Layouts\\Default\\" + base.LOGON_LANG + "\\UID03102A.lst"))
 				{
-					value = base.APP_PATH + "Layouts\\Default\\" + base.LOGON_LANG + "\\UID03102A.lst";
+					layoutPath = base.APP_PATH + "Layouts\\Default\\" + base.LOGON_LANG + "\\UID03102A.lst";
 				}
 			}
-			if (File.Exists(value))
+			if (File.Exists(layoutPath))
 			{
 				objWebCells.Wxf_LLViewer = true;
 			}
 			if (xDataCache.LOGON_CACHE != "")
 			{
-				VContexts vContexts = new VContexts();
-				vContexts["BUTTON_ID"] = "btn_" + base.UID_CODE;
-				vContexts["Caption"] = oZZCaptions.Caption(base.UID_CODE, "lbl_Export_Xls");
-				vContexts["BTN_ATVT_CODE"] = "javascript";
-				vContexts["STAGEU_STATUS"] = "";
-				vContexts["STATUS_CODE"] = "";
-				vContexts["XEVENT_CODE"] = "window.open('../UPl/PrintableDocument.ashx?Txt_LOGON_CACHE=" + xDataCache.LOGON_CACHE + "&Txt_UID_CODE=" + base.UID_CODE + "&l=" + HttpUtility.JavaScriptStringEncode(Uri.EscapeDataString(base.LOGON_LANG ?? "")) + "&d=NIX&lnk_DefaultPrintableDocument=xls');";
-				vContexts["MESSAGE_ID"] = "";
-				vContexts["STAGE_CODE"] = "";
-				vContexts["BTN_HK_CODE"] = "";
-				vContexts["TITLE_ID"] = "";
-				vContexts["ICON_CODE"] = "Xls.gif";
-				oXForm.AddXFuns(vContexts);
+				VContexts exportButton = new VContexts();
+				exportButton["BUTTON_ID"] = "btn_" + base.UID_CODE;
+				exportButton["Caption"] = oZZCaptions.Caption(base.UID_CODE, "lbl_Export_Xls");
+				exportButton["BTN_ATVT_CODE"] = "javascript";
+				exportButton["STAGEU_STATUS"] = "";
+				exportButton["STATUS_CODE"] = "";
+				exportButton["XEVENT_CODE"] = "window.open('../UPl/PrintableDocument.ashx?Txt_LOGON_CACHE=" + xDataCache.LOGON_CACHE + "&Txt_UID_CODE=" + base.UID_CODE + "&l=" + HttpUtility.JavaScriptStringEncode(Uri.EscapeDataString(base.LOGON_LANG ?? "")) + "&d=NIX&lnk_DefaultPrintableDocument=xls');";
+				exportButton["MESSAGE_ID"] = "";
+				exportButton["STAGE_CODE"] = "";
+				exportButton["BTN_HK_CODE"] = "";
+				exportButton["TITLE_ID"] = "";
+				exportButton["ICON_CODE"] = "Xls.gif";
+				oXForm.AddXFuns(exportButton);
 			}
 			objWebCells.LOGON_CACHE = xDataCache.LOGON_CACHE;
 			objWebHideBox.Text = xDataCache.LOGON_CACHE;
@@ -208,7 +207,6 @@ namespace Ixlelin.UserPanel
 
 		public override void OnCancel()
 		{
-			string text = objWebHideBox.Text;
 			base.ZZVIEW_STATUS_CODE = base.ZZEventStatus;
 		}
 
@@ -231,15 +229,15 @@ namespace Ixlelin.UserPanel
 				oWindow.MessageBox(messageInfo.XMessageInfo("UID03102A", ex.Name, ex.Logistic, ex.Refx));
 				ZZTrace.Error("UID03102AUI", "<HR>MessageInfo=[" + ex.Message + "]<HR>Source=[" + ex.Source + "]<HR>StackTrace=[" + ex.StackTrace + "]<HR>TargetSite=[" + ex.TargetSite + "]");
 			}
-			catch (StreamException ex2)
+			catch (StreamException ex)
 			{
-				oWindow.MessageBox(ex2.Message);
-				ZZTrace.Error("UID03102AUI", "<HR>MessageInfo=[" + ex2.Message + "]<HR>Source=[" + ex2.Source + "]<HR>StackTrace=[" + ex2.StackTrace + "]<HR>TargetSite=[" + ex2.TargetSite + "]");
+				oWindow.MessageBox(ex.Message);
+				ZZTrace.Error("UID03102AUI", "<HR>MessageInfo=[" + ex.Message + "]<HR>Source=[" + ex.Source + "]<HR>StackTrace=[" + ex.StackTrace + "]<HR>TargetSite=[" + ex.TargetSite + "]");
 			}
-			catch (Exception ex3)
+			catch (Exception ex)
 			{
-				oWindow.MessageBox(ex3.Message);
-				ZZTrace.Error("UID03102AUI", "<HR>MessageInfo=[" + ex3.Message + "]<HR>Source=[" + ex3.Source + "]<HR>StackTrace=[" + ex3.StackTrace + "]<HR>TargetSite=[" + ex3.TargetSite + "]");
+				oWindow.MessageBox(ex.Message);
+				ZZTrace.Error("UID03102AUI", "<HR>MessageInfo=[" + ex.Message + "]<HR>Source=[" + ex.Source + "]<HR>StackTrace=[" + ex.StackTrace + "]<HR>TargetSite=[" + ex.TargetSite + "]");
 			}
 			finally
 			{
@@ -608,17 +606,17 @@ namespace Ixlelin.UserPanel
 
 		public override void Render(HtmlTextWriter objTextWriter)
 		{
-			bool flag = false;
+			bool fileExists = false;
 			ZZTrace.Debug("UID03102AUI", ZZFILE_Url);
 			if (ZZFILE_Url != "")
 			{
 				ZZTrace.Debug("UID03102AUI", ZZFILE_Url);
 				if (File.Exists(ZZFILE_Url))
 				{
-					flag = true;
+					fileExists = true;
 				}
 			}
-			if (FILE_Viewer && flag)
+			if (FILE_Viewer && fileExists)
 			{
 				objTextWriter.WriteLine("<html>");
 				objTextWriter.WriteLine("<head>");
@@ -649,9 +647,9 @@ namespace Ixlelin.UserPanel
 				oWindow.Template = "";
 				oWindow.Render(objTextWriter);
 				StringBuilder stringBuilder = new StringBuilder();
-				StringWriter objTextWriter2 = new StringWriter(stringBuilder);
-				objXStatus.CodeBlock(objTextWriter2);
-				oWindow.CodeBlock(objTextWriter2);
+				StringWriter stringWriter = new StringWriter(stringBuilder);
+				objXStatus.CodeBlock(stringWriter);
+				oWindow.CodeBlock(stringWriter);
 			}
 		}
 	}
