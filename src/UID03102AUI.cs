@@ -129,7 +129,7 @@ namespace Ixlelin.UserPanel
 					printableDocument.WXFLite = objUID03102ABB.WXFLite;
 					printableDocument.Execute();
 					ZZFILE_Url = printableDocument.FileUrl;
-					ZZTrace.Error("UID03102AUI", ZZFILE_Url, new object[0]);
+					ZZTrace.Error(ZFILE_NAME, ZZFILE_Url);
 				}
 			}
 			if (xDataCache.LOGON_CACHE != "")
@@ -171,7 +171,7 @@ namespace Ixlelin.UserPanel
 			xDataCache.UID_CODE = "UID03102A";
 			xDataCache.IPAddress = ZZGeneral.IPAddress();
 			xDataCache.CONTEXT = objUID03102ABB.WXFLite;
-			ZZTrace.Debug("UID03102AUI", objUID03102ABB.WXFLite.RecordCount, new object[0]);
+			ZZTrace.Debug(ZFILE_NAME, objUID03102ABB.WXFLite.RecordCount);
 			xDataCache.Write();
 			string layoutPath = base.APP_PATH + "Layouts\\Default\\UID03102A.lst";
 			if (base.LOGON_LANG != "")
@@ -227,21 +227,21 @@ namespace Ixlelin.UserPanel
 				messageInfo.Trans = base.Trans;
 				messageInfo.ZZLiveBlock = base.ZZLiveBlock;
 				oWindow.MessageBox(messageInfo.XMessageInfo("UID03102A", ex.Name, ex.Logistic, ex.Refx));
-				ZZTrace.Error("UID03102AUI", "<HR>MessageInfo=[" + ex.Message + "]<HR>Source=[" + ex.Source + "]<HR>StackTrace=[" + ex.StackTrace + "]<HR>TargetSite=[" + ex.TargetSite + "]");
+				ZZTrace.Error(ZFILE_NAME, "<HR>MessageInfo=[" + ex.Message + "]<HR>Source=[" + ex.Source + "]<HR>StackTrace=[" + ex.StackTrace + "]<HR>TargetSite=[" + ex.TargetSite + "]");
 			}
 			catch (StreamException ex)
 			{
 				oWindow.MessageBox(ex.Message);
-				ZZTrace.Error("UID03102AUI", "<HR>MessageInfo=[" + ex.Message + "]<HR>Source=[" + ex.Source + "]<HR>StackTrace=[" + ex.StackTrace + "]<HR>TargetSite=[" + ex.TargetSite + "]");
+				ZZTrace.Error(ZFILE_NAME, "<HR>MessageInfo=[" + ex.Message + "]<HR>Source=[" + ex.Source + "]<HR>StackTrace=[" + ex.StackTrace + "]<HR>TargetSite=[" + ex.TargetSite + "]");
 			}
 			catch (Exception ex)
 			{
 				oWindow.MessageBox(ex.Message);
-				ZZTrace.Error("UID03102AUI", "<HR>MessageInfo=[" + ex.Message + "]<HR>Source=[" + ex.Source + "]<HR>StackTrace=[" + ex.StackTrace + "]<HR>TargetSite=[" + ex.TargetSite + "]");
+				ZZTrace.Error(ZFILE_NAME, "<HR>MessageInfo=[" + ex.Message + "]<HR>Source=[" + ex.Source + "]<HR>StackTrace=[" + ex.StackTrace + "]<HR>TargetSite=[" + ex.TargetSite + "]");
 			}
 			finally
 			{
-				ZZTrace.Debug("UID03102AUI", "Finally");
+				ZZTrace.Debug(ZFILE_NAME, "Finally");
 			}
 		}
 
@@ -579,27 +579,27 @@ namespace Ixlelin.UserPanel
 		{
 			if (ZZGeneral.XRequest("lnk_TRANTBM_TRANS_CODE") != "")
 			{
-				ZZTrace.Debug("UID03102AUI", "lnk_TRANTBM_TRANS_CODE=[" + ZZGeneral.XRequest("lnk_TRANTBM_TRANS_CODE") + "]");
+				ZZTrace.Debug(ZFILE_NAME, "lnk_TRANTBM_TRANS_CODE=[" + ZZGeneral.XRequest("lnk_TRANTBM_TRANS_CODE") + "]");
 				objTRANTBM_TRANS_CODE.Text = ZZGeneral.XRequest("lnk_TRANTBM_TRANS_CODE");
 			}
 			if (ZZGeneral.XRequest("lnk_TRANTBM_ITEM_NO") != "")
 			{
-				ZZTrace.Debug("UID03102AUI", "lnk_TRANTBM_ITEM_NO=[" + ZZGeneral.XRequest("lnk_TRANTBM_ITEM_NO") + "]");
+				ZZTrace.Debug(ZFILE_NAME, "lnk_TRANTBM_ITEM_NO=[" + ZZGeneral.XRequest("lnk_TRANTBM_ITEM_NO") + "]");
 				objTRANTBM_ITEM_NO.Text = ZZGeneral.XRequest("lnk_TRANTBM_ITEM_NO");
 			}
 			if (ZZGeneral.XRequest("lnk_TRANTBM_WH_CODE") != "")
 			{
-				ZZTrace.Debug("UID03102AUI", "lnk_TRANTBM_WH_CODE=[" + ZZGeneral.XRequest("lnk_TRANTBM_WH_CODE") + "]");
+				ZZTrace.Debug(ZFILE_NAME, "lnk_TRANTBM_WH_CODE=[" + ZZGeneral.XRequest("lnk_TRANTBM_WH_CODE") + "]");
 				objTRANTBM_WH_CODE.Text = ZZGeneral.XRequest("lnk_TRANTBM_WH_CODE");
 			}
 			if (ZZGeneral.XRequest("lnk_TRANTBM_REFX_NO") != "")
 			{
-				ZZTrace.Debug("UID03102AUI", "lnk_TRANTBM_REFX_NO=[" + ZZGeneral.XRequest("lnk_TRANTBM_REFX_NO") + "]");
+				ZZTrace.Debug(ZFILE_NAME, "lnk_TRANTBM_REFX_NO=[" + ZZGeneral.XRequest("lnk_TRANTBM_REFX_NO") + "]");
 				objTRANTBM_REFX_NO.Text = ZZGeneral.XRequest("lnk_TRANTBM_REFX_NO");
 			}
 			if (ZZGeneral.XRequest("lnk_TRANTBM_TRANS_DATE") != "")
 			{
-				ZZTrace.Debug("UID03102AUI", "lnk_TRANTBM_TRANS_DATE=[" + ZZGeneral.XRequest("lnk_TRANTBM_TRANS_DATE") + "]");
+				ZZTrace.Debug(ZFILE_NAME, "lnk_TRANTBM_TRANS_DATE=[" + ZZGeneral.XRequest("lnk_TRANTBM_TRANS_DATE") + "]");
 				objTRANTBM_TRANS_DATE.Text = ZZGeneral.XRequest("lnk_TRANTBM_TRANS_DATE");
 			}
 		}
@@ -607,10 +607,10 @@ namespace Ixlelin.UserPanel
 		public override void Render(HtmlTextWriter objTextWriter)
 		{
 			bool fileExists = false;
-			ZZTrace.Debug("UID03102AUI", ZZFILE_Url);
+			ZZTrace.Debug(ZFILE_NAME, ZZFILE_Url);
 			if (ZZFILE_Url != "")
 			{
-				ZZTrace.Debug("UID03102AUI", ZZFILE_Url);
+				ZZTrace.Debug(ZFILE_NAME, ZZFILE_Url);
 				if (File.Exists(ZZFILE_Url))
 				{
 					fileExists = true;
