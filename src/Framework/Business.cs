@@ -98,9 +98,9 @@ namespace Ixlelin.Framework.Business
 
 		public string XMessageInfo(string uid, string name, string logistic, string refx)
 		{
-			ZZCaptions zZCaptions = new ZZCaptions();
-			zZCaptions.DbName = DbName;
-			return string.Format(zZCaptions.Caption(uid, name), logistic, refx);
+			ZZCaptions captions = new ZZCaptions();
+			captions.DbName = DbName;
+			return string.Format(captions.Caption(uid, name), logistic, refx);
 		}
 	}
 }

@@ -218,7 +218,7 @@ namespace Ixlelin.Framework.UI
 
 		public void Process()
 		{
-			ZZCaptions zZCaptions = new ZZCaptions { DbName = Trans.DbName, LOGON_LANG = LOGON_LANG };
+			ZZCaptions captions = new ZZCaptions { DbName = Trans.DbName, LOGON_LANG = LOGON_LANG };
 			QueryRows queryRows = new QueryRows(Trans);
 			queryRows.CommandText = "SELECT * FROM ZUBTNSTM WHERE BTNS_CODE = @BTNS_CODE AND ODTP_STATUS_CODE = @ODTP_STATUS_CODE ORDER BY ORDINAL";
 			queryRows.AddParameter("@BTNS_CODE", BTNS_CODE);
@@ -226,7 +226,7 @@ namespace Ixlelin.Framework.UI
 			for (queryRows.Open(); !queryRows.EOF; queryRows.MoveNext())
 			{
 				VContexts vContexts = new VContexts(queryRows);
-				vContexts["Caption"] = zZCaptions.Caption(UID_CODE, queryRows.getValue("TITLE_ID"));
+				vContexts["Caption"] = captions.Caption(UID_CODE, queryRows.getValue("TITLE_ID"));
 				XWebBTNS.Add(vContexts);
 			}
 		}
@@ -242,13 +242,13 @@ namespace Ixlelin.Framework.UI
 
 		public void Create()
 		{
-			ZZCaptions zZCaptions = new ZZCaptions { DbName = Trans.DbName, LOGON_LANG = LOGON_LANG };
+			ZZCaptions captions = new ZZCaptions { DbName = Trans.DbName, LOGON_LANG = LOGON_LANG };
 			QueryRows queryRows = new QueryRows(Trans);
 			queryRows.CommandText = "SELECT LABEL_ID FROM ZUTABSTM WHERE UID_CODE = @UID_CODE ORDER BY ORDINAL";
 			queryRows.AddParameter("@UID_CODE", UID_CODE);
 			for (queryRows.Open(); !queryRows.EOF; queryRows.MoveNext())
 			{
-				Panels.Add(zZCaptions.Caption(UID_CODE, queryRows.getValue("LABEL_ID")));
+				Panels.Add(captions.Caption(UID_CODE, queryRows.getValue("LABEL_ID")));
 			}
 		}
 	}
@@ -282,23 +282,23 @@ namespace Ixlelin.Framework.UI
 
 		public void ProcessRequest(HttpContext objHttpContext)
 		{
-			string value = ZZGeneral.XRequest("Txt_FileURL");
-			if (value == "")
+			string fileUrl = ZZGeneral.XRequest("Txt_FileURL");
+			if (fileUrl == "")
 			{
 				XDataCache xDataCache = XDataCache.Read(ZZGeneral.XRequest("Txt_LOGON_CACHE"));
-				string value2 = new VContexts(ZZGeneral.ReadStream(xDataCache.APP_PATH + "cfg\\PrintableDocument.xml").ToString()).getValue(ZZGeneral.XRequest("lnk_DefaultPrintableDocument"));
-				PrintableDocument printableDocument = (PrintableDocument)Business.Util.ReadAssembly(xDataCache.APP_PATH + "System\\Extensions\\" + value2 + ".dll").CreateInstance(value2);
+				string documentType = new VContexts(ZZGeneral.ReadStream(xDataCache.APP_PATH + "cfg\\PrintableDocument.xml").ToString()).getValue(ZZGeneral.XRequest("lnk_DefaultPrintableDocument"));
+				PrintableDocument printableDocument = (PrintableDocument)Business.Util.ReadAssembly(xDataCache.APP_PATH + "System\\Extensions\\" + documentType + ".dll").CreateInstance(documentType);
 				printableDocument.LOGON_LANG = ZZGeneral.XRequest("l");
 				printableDocument.UID_CODE = xDataCache.UID_CODE;
 				printableDocument.APP_PATH = xDataCache.APP_PATH;
 				printableDocument.Trans = new StreamContext(xDataCache.DbName);
 				printableDocument.WXFLite = xDataCache.CONTEXT;
 				printableDocument.Execute();
-				value = printableDocument.FileUrl;
+				fileUrl = printableDocument.FileUrl;
 			}
-			objHttpContext.Response.ContentType = MimeMapping.GetMimeMapping(value);
-			objHttpContext.Response.AddHeader("Content-Disposition", "attachment; filename=" + ZZGeneral.XRequest("Txt_UID_CODE") + Path.GetExtension(value));
-			objHttpContext.Response.BinaryWrite(File.ReadAllBytes(value));
+			objHttpContext.Response.ContentType = MimeMapping.GetMimeMapping(fileUrl);
+			objHttpContext.Response.AddHeader("Content-Disposition", "attachment; filename=" + ZZGeneral.XRequest("Txt_UID_CODE") + Path.GetExtension(fileUrl));
+			objHttpContext.Response.BinaryWrite(File.ReadAllBytes(fileUrl));
 		}
 	}
 }
